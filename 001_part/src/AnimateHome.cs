@@ -54,6 +54,7 @@ public class AnimateHome : MonoBehaviour
 
 	public void launchFlare()
 	{
+		animflare.SetActive(true);
 	}
 
 }
