@@ -110,6 +110,8 @@ public class LevelTests : GameTest
 		GameManager gm = Win(10, mode, true);
 		Engine.Run(1);
 		Assert.Equal(1, Count("Analytics view Mutli1"));
+		lm.StartCoroutine(lm.Finish(mode));
+		Engine.Run(1);
 		Assert.True(Obj("ResultScreenMulti").activeSelf);
 		Assert.Equal("YOU\nWIN", Get<TextMesh>(winner).text);
 		Assert.Equal("  YOU\nLOOSE", Get<TextMesh>(loser).text);
@@ -138,7 +140,7 @@ public class LevelTests : GameTest
 	}
 
 	[Theory]
-	[InlineData("nextLevel", "Loading")]
+	[InlineData("nextLevel", "Home")]
 	[InlineData("nextLevelMulti", "Home")]
 	public void NavigationAfterTheLastLevelWrapsToTheFirst(string routine, string scene)
 	{

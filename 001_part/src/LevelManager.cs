@@ -72,6 +72,7 @@ public class LevelManager : MonoBehaviour
         // cannot also be won.
         if (!finished && TimeLeft >= 1)
         {
+            finished = true;
             // The clock is stopped before the fireworks start, so the countdown cannot reach zero
             // and open the fail screen while they play.
             CancelInvoke("Clock");
@@ -242,6 +243,7 @@ public class LevelManager : MonoBehaviour
 		}else{
             GameManager.instance.currentLevel = 1;
             Application.LoadLevel("Home");
+            yield break;
         }
 		
 		// The next level goes through the Loading scene, which reads levelToLoad.

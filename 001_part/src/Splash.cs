@@ -10,6 +10,7 @@ public class Splash : MonoBehaviour
         if (other.tag == "Player" && !splashCreated)
         {
             Instantiate((GameObject)Resources.Load("Splash", typeof(GameObject)), other.transform.position, Quaternion.identity);
+            splashCreated = true;
         }
 	}
 }
