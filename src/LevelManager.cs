@@ -62,12 +62,6 @@ public class LevelManager : MonoBehaviour
     /// </summary>
     public IEnumerator Finish(string mode)
     {
-        string player = string.Empty;
-        if (mode != string.Empty)
-        {
-            player = mode;
-        }
-
         // A finish with TimeLeft at zero or below does nothing, so a level whose clock has run out
         // cannot also be won.
         if (!finished && TimeLeft >= 1)
@@ -105,14 +99,14 @@ public class LevelManager : MonoBehaviour
             }
             else
             {
-                if (player == "BallBase1")
+                if (mode == "BallBase1")
                 {
                     ((TextMesh)ResultP1.GetComponent(typeof(TextMesh))).text = "YOU\nWIN";
                     ((TextMesh)ResultP2.GetComponent(typeof(TextMesh))).text = "  YOU\nLOOSE";
                     GameManager.instance.scoreP1++;
                     ((TextMesh)ScoreP1.GetComponent(typeof(TextMesh))).text = "" + GameManager.instance.scoreP1;
                 }
-                else if (player == "BallBase2")
+                else if (mode == "BallBase2")
                 {
                     ((TextMesh)ResultP2.GetComponent(typeof(TextMesh))).text = "YOU\nWIN";
                     ((TextMesh)ResultP1.GetComponent(typeof(TextMesh))).text = "  YOU\nLOOSE";
@@ -302,7 +296,7 @@ public class LevelManager : MonoBehaviour
 
 
 		// Clock runs once per second from now on, and each call removes one second.
-		InvokeRepeating("Clock" , 00 , 01);
+		InvokeRepeating("Clock" , 0 , 1);
 
         GameManager.AdCache();
         if (GameManager.instance.isMulti)
@@ -353,11 +347,8 @@ public class LevelManager : MonoBehaviour
 
         if (TimeLeft <= 0 && !isLevelFinished)
         {
-            if (!isLevelFinished)
-            {
-                StartCoroutine(NoMoreTime());
-                CancelInvoke("Clock");
-            }
+            StartCoroutine(NoMoreTime());
+            CancelInvoke("Clock");
         }
     }
 
