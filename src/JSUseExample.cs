@@ -4,10 +4,6 @@ using UnityEngine;
 [System.Serializable]
 public class JSUseExample : MonoBehaviour 
 {
-
-	public JSUseExample()
-	{
-	}
 	// Use this for initialization
 	public void Start () 
 	{
